@@ -58,8 +58,8 @@ namespace Epic.Logic.Core {
         collisionSpriteRenderer.sprite = spriteRenderer.sprite;
 
         // Add collider.
-        if (collisionComponent.Type == CollisionType.Convex) {
-          // Convex collider.
+        if (collisionComponent.Type == ColliderType.SpriteCollider) {
+          // Polygon collider taken from the sprite.
           this.gameObject.AddComponent<PolygonCollider2D>();
         }
         else {

@@ -24,7 +24,7 @@ namespace Assets.Scripts.Game.Input {
 
     private void Update() {
       this.GenerateStartAndEndEventsForButton("Jump_", EpicEvent.InputJumpStart, EpicEvent.InputJumpEnd);
-      this.GenerateStartAndEndEventsForButton("Fire1_", EpicEvent.InputFireStart, EpicEvent.InputJumpEnd);
+      this.GenerateStartAndEndEventsForButton("Fire1_", EpicEvent.InputFireStart, EpicEvent.InputFireEnd);
       this.GenerateStartAndEndEventsForButton("Fire2_", EpicEvent.InputWeaponStart, EpicEvent.InputWeaponEnd);
       this.GenerateStartAndEndEventsForButton("Fire3_", EpicEvent.InputJumpStart, EpicEvent.InputJumpEnd);
     }
