@@ -21,6 +21,10 @@ namespace Slash.GameBase
     {
         private readonly List<SystemBase> systems = new List<SystemBase>();
 
+        private IAttributeTable configuration;
+
+        private bool paused;
+
         public Game()
         {
             this.EventManager = new EventManager();
@@ -36,10 +40,6 @@ namespace Slash.GameBase
 
         public Dictionary<string, Blueprint> Blueprints { get; set; }
 
-        public IAttributeTable Configuration { get; private set; }
-
-        public bool Paused { get; private set; }
-
         public virtual void InitGame()
         {
         }
@@ -49,7 +49,7 @@ namespace Slash.GameBase
         /// </summary>
         public void StartGame(IAttributeTable configuration)
         {
-            this.Configuration = configuration;
+            this.configuration = configuration;
             this.InitGame();
             this.EventManager.QueueEvent(FrameworkEventType.GameStarted);
         }
@@ -57,7 +57,7 @@ namespace Slash.GameBase
         public void AddSystem<T>() where T : SystemBase, new()
         {
             var system = new T { Game = this };
-            system.Init(this.Configuration);
+            system.Init(this.configuration);
             this.systems.Add(system);
         }
 
@@ -66,7 +66,7 @@ namespace Slash.GameBase
         /// </summary>
         public void Update(float dt)
         {
-            if (!this.Paused)
+            if (!this.paused)
             {
                 this.systems.ForEach(system => system.UpdateSystem(dt));
             }
@@ -75,7 +75,7 @@ namespace Slash.GameBase
 
         public void PauseGame()
         {
-            this.Paused = true;
+            this.paused = true;
             this.EventManager.QueueEvent(FrameworkEventType.GamePaused);
         }
     }
@@ -250,11 +250,6 @@ namespace Slash.GameBase.Events
         public object EventType { get; }
 
         public object EventData { get; }
-
-        public override string ToString()
-        {
-            return string.Format("{0} ({1})", this.EventType, this.EventData);
-        }
     }
 
     public class EntityEventData

@@ -35,11 +35,6 @@ namespace UnityEngine
         {
             return new Vector2(v.x, v.y);
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0:0.00}, {1:0.00})", this.x, this.y);
-        }
     }
 
     public struct Vector3
