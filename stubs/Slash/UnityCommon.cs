@@ -78,9 +78,12 @@ namespace Slash.Unity.Common.Core
 
         private Game game;
 
+        private Type[] mappedTypes;
+
         public void setupForGame(Game game)
         {
             this.game = game;
+            this.mappedTypes = game.GetType().Assembly.GetTypes().Where(t => t.IsDefined(typeof(LogicToVisualMappingAttribute))).ToArray();
             game.EventManager.RegisterListener(FrameworkEventType.EntityCreated, this.OnEntityCreated);
             game.EventManager.RegisterListener(FrameworkEventType.EntityRemoved, this.OnEntityRemoved);
         }
@@ -98,10 +101,9 @@ namespace Slash.Unity.Common.Core
             entityBehaviour.Game = this.game;
             this.entityObjects[entityId] = entityObject;
 
-            var behaviourTypes = this.game.GetType().Assembly.GetTypes();
             foreach (var component in this.game.EntityManager.GetComponents(entityId).ToList())
             {
-                foreach (var type in behaviourTypes.Where(t => t.GetCustomAttribute<LogicToVisualMappingAttribute>()?.LogicType == component.GetType()))
+                foreach (var type in this.mappedTypes.Where(t => t.GetCustomAttribute<LogicToVisualMappingAttribute>().LogicType == component.GetType()))
                 {
                     var behaviour = entityObject.AddComponent(type);
                     foreach (var mapping in type.GetCustomAttributes<LogicToVisualDelegateAttribute>())
