@@ -62,15 +62,14 @@ namespace Epic.Unity.Game.Input {
       if (this._grounded || (!this._grounded && this.Jump < 1)) {
         this.rigidbody2D.velocity = new Vector2(0, this.InitialJumpForce);
         this.Jump++;
-      }
-      // The double-jump event is only raised while rising, so a second press while falling does
-      // not trigger it.
-      if (this.Jump == 1 && !this._grounded) {
-        // start double jump
-        Vector2 linearVelocity = this.rigidbody2D.velocity;
-        if (linearVelocity.y > 0) {
-          var eventData = new InputReceivedData { EntityId = this._entityBehaviour.EntityId, PlayerIndex = this._playerIndex };
-          this._entityBehaviour.Game.EventManager.QueueEvent(EpicEvent.InputDoubleJump, eventData);
+        // The double-jump event is only raised for a jump made in the air while rising.
+        if (this.Jump == 1 && !this._grounded) {
+          // start double jump
+          Vector2 linearVelocity = this.rigidbody2D.velocity;
+          if (linearVelocity.y > 0) {
+            var eventData = new InputReceivedData { EntityId = this._entityBehaviour.EntityId, PlayerIndex = this._playerIndex };
+            this._entityBehaviour.Game.EventManager.QueueEvent(EpicEvent.InputDoubleJump, eventData);
+          }
         }
       }
     }

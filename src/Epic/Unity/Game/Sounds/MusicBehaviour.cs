@@ -53,7 +53,7 @@ namespace Epic.Unity.Game.Sounds {
       // The timer advances by frame time, clamped to 0..1, until it reaches MaxAudioVolume, about
       // 0.5 s with the default value.
       float timeCounter = 0;
-      while (!Mathf.Approximately(timeCounter, this.MaxAudioVolume)) {
+      while (timeCounter < this.MaxAudioVolume) {
         timeCounter = Mathf.Clamp01(timeCounter + Time.deltaTime);
         // The outgoing source is faded as MaxAudioVolume minus the timer, and the incoming one
         // tracks the timer.
