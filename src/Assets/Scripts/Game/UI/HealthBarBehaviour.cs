@@ -34,13 +34,13 @@ namespace Assets.Scripts.Game.UI {
     /// </summary>
     private void OnHealthChanged(Event e) {
       var eventData = (HealthChangedData)e.EventData;
-      var healthComponent = this.Game.EntityManager.GetComponent<InputComponent>(eventData.EntityId);
-      if (healthComponent == null || healthComponent.PlayerIndex != this.PlayerIndex) {
+      var inputComponent = this.Game.EntityManager.GetComponent<InputComponent>(eventData.EntityId);
+      if (inputComponent == null || inputComponent.PlayerIndex != this.PlayerIndex) {
         return;
       }
 
       // Gives the fill fraction, e.g. 30 of 100 gives 0.3.
-      this.HealthBarSlider.value = (eventData.Health)/eventData.MaxHealth;
+      this.HealthBarSlider.value = eventData.Health/eventData.MaxHealth;
     }
 
     #endregion
