@@ -119,15 +119,13 @@ namespace Epic.Logic.Systems
         private void OnCollisionEnter(Event e)
         {
             var eventData = e.EventData as CollisionEnterData;
-            int entityId1, entityId2;
+            int collectibleId, collectorId;
             CollectorComponent collectorComponent;
             CollectibleComponent collectibleComponent;
-            // entityId1 is passed as the collectible's id, so it must be the entity matching
-            // collectibleComponent.
-            if (this.Game.EntityManager.GetEntityComponents(eventData, out entityId1, out entityId2,
+            if (this.Game.EntityManager.GetEntityComponents(eventData, out collectibleId, out collectorId,
                 out collectibleComponent, out collectorComponent))
             {
-                this.Collect(collectorComponent, collectibleComponent, entityId1);
+                this.Collect(collectorComponent, collectibleComponent, collectibleId);
             }
         }
 
