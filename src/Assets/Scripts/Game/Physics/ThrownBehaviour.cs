@@ -36,11 +36,11 @@ namespace Assets.Scripts.Game.Physics {
       // Adds up to ±5 degrees of random spread around the throw direction. Velocity is Direction
       // times Speed, before that rotation.
       var angle = Random.Range(-maxSpreadAngle, maxSpreadAngle);
-      var newAngle = Quaternion.Euler(0, 0, angle);
+      var spreadRotation = Quaternion.Euler(0, 0, angle);
 
       Vector2 linearVelocity = new Vector2(this.thrownComponent.Direction.X, this.thrownComponent.Direction.Y)
                                * this.thrownComponent.Speed;
-      this.rigidbody2D.velocity = newAngle * linearVelocity;
+      this.rigidbody2D.velocity = spreadRotation * linearVelocity;
     }
 
     #endregion
