@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 
+using Slash.Math.Algebra.Vectors;
 using Slash.Unity.Common.Configuration;
 using Slash.Unity.Common.Math;
 using Slash.Unity.Common.Utils;
@@ -49,7 +51,7 @@ namespace Assets.Scripts.LevelEditor
         /// Returns null when the root is unset, otherwise one position per child in child order; an
         /// empty root gives an empty list.
         /// </summary>
-        private System.Collections.Generic.List<Slash.Math.Algebra.Vectors.Vector2F> CollectSpawnPoints(GameObject spawnPointRoot)
+        private List<Vector2F> CollectSpawnPoints(GameObject spawnPointRoot)
         {
             // Check if no spawn point root is set.
             if (spawnPointRoot == null)
@@ -58,9 +60,7 @@ namespace Assets.Scripts.LevelEditor
             }
 
             // Collect all spawn point positions.
-            var spawnPoints = spawnPointRoot.GetChildren().Select(child => child.transform.position.ToVector2F()).ToList();
-
-            return spawnPoints;
+            return spawnPointRoot.GetChildren().Select(child => child.transform.position.ToVector2F()).ToList();
         }
     }
 }
