@@ -46,7 +46,7 @@ public class WizardSoundsbehaviour : MonoBehaviour {
     /// on top of the hit sound.
     /// </summary>
     public void onHitted() {
-        int randomValue = (int)Mathf.Abs(Random.Range(1, 5));
+        int randomValue = Mathf.Abs(Random.Range(1, 5));
 
         this.GetComponent<AudioSource>().PlayOneShot(hit);
         

@@ -115,6 +115,11 @@ namespace UnityEngine
             return Math.Abs(f);
         }
 
+        public static int Abs(int value)
+        {
+            return Math.Abs(value);
+        }
+
         public static float Sign(float f)
         {
             return f >= 0 ? 1 : -1;
