@@ -15,7 +15,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The logic jobs through EpicGame with the shipped blueprints.
+/// The game logic through EpicGame with the shipped blueprints.
 /// </summary>
 public class LogicTests
 {

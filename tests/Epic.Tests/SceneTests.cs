@@ -16,7 +16,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The Unity-side jobs through src's behaviours on the example's scenes.
+/// The behaviours in play on the example's scenes.
 /// </summary>
 public class SceneTests : IDisposable
 {
