@@ -129,11 +129,6 @@ namespace UnityEngine
         {
             return Math.Clamp(value, 0, 1);
         }
-
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
-        }
     }
 
     public static class Random
